@@ -55,6 +55,7 @@ public class UISetup : UIBaseScreen
 
     void OnStart()
     {
+        UIManager.Instance.Show<UIGame>();
         SceneManager.LoadScene("GameScene");
     }
 

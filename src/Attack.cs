@@ -21,6 +21,11 @@ public class Attack : MonoBehaviour
         player = GetComponent<PlayerController>();
     }
 
+    private void OnDisable()
+    {
+        attackCo = null;
+    }
+
     public void ActivateAttack()
     {
         // The null check keeps a second loop from starting while one is running.

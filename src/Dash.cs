@@ -24,6 +24,13 @@ public class Dash : MonoBehaviour
         tr.enabled = false;
     }
 
+    private void OnDisable()
+    {
+        IsDashing = false;
+        tr.enabled = false;
+        canDash = true;
+    }
+
     public void ActivateDash() {
         if (canDash)
         {

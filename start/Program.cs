@@ -55,7 +55,7 @@ public static class Program
                 Input.axes[string.Join(" ", words.Skip(1).SkipLast(1))] = Number(words[^1]);
                 break;
             case "wait":
-                for (int frames = (int)Math.Round(Number(rest) / Step); frames > 0 && !quit; frames--) Engine.Frame(Step);
+                for (int frames = (int)Math.Round(Number(rest) / Step); frames > 0; frames--) Engine.Frame(Step);
                 break;
             case "set":
                 Set(words);

@@ -52,7 +52,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex;
-        public string name;
     }
 
     public static class SceneManager
@@ -67,7 +66,7 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(int sceneBuildIndex)
         {
-            active = new Scene { buildIndex = sceneBuildIndex, name = scenes[sceneBuildIndex].name };
+            active = new Scene { buildIndex = sceneBuildIndex };
             Engine.Load(scenes[sceneBuildIndex].build);
         }
     }

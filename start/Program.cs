@@ -90,8 +90,8 @@ public static class Program
         var target = words.Length == 5 ? Find(words[1]) : null;
         var script = target?.components.FirstOrDefault(c => c.GetType().Name == words[2]);
         var field = script?.GetType().GetField(words[3]);
-        if (field == null) Console.WriteLine("no such object, script or field: " + string.Join(" ", words.Skip(1)));
-        else field.SetValue(script, Convert.ChangeType(words[4], field.FieldType, CultureInfo.InvariantCulture));
+        if (field != null) field.SetValue(script, Convert.ChangeType(words[4], field.FieldType, CultureInfo.InvariantCulture));
+        else if (target || words.Length != 5) Console.WriteLine("no such script or field: " + string.Join(" ", words.Skip(1)));
     }
 
     static void Show(GameObject g, string indent)

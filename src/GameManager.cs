@@ -53,7 +53,7 @@ public class GameManager : Singleton<GameManager>
     {
         for (int i = 0; i < playerList.Count; i++)
         {
-            if (playerList[i] != winner)
+            if (playerList[i] != null && playerList[i] != winner)
             {
                 Destroy(playerList[i].gameObject);
             }

@@ -52,8 +52,9 @@ public class Home : MonoBehaviour
             // exit events cannot push it out of range.
             if (amountOfPlayersOnProperty > GameData.ActivePlayers)
                 amountOfPlayersOnProperty = GameData.ActivePlayers;
-            // Only the first player to enter, or the same one again, becomes the capturer.
-            if (attemptingToCapturePlayer == null || attemptingToCapturePlayer == player)
+            // Only the first player to enter, or the same one again, becomes the capturer; the owner
+            // never does.
+            if ((attemptingToCapturePlayer == null || attemptingToCapturePlayer == player) && OwningPlayer != player)
             {
                 isCapturingPlayerOnProperty = true;
                 ChangeAttemptingToCapturePlayer(player);

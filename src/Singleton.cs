@@ -23,7 +23,7 @@ public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A duplicate is destroyed but OnAwake still runs on it this frame.
+	/// A duplicate is destroyed and skips OnAwake.
 	/// </summary>
 	protected virtual void Awake()
 	{
@@ -33,6 +33,7 @@ public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 		{
 			// destroy everything on gameobject
 			Destroy(gameObject);
+			return;
 		}
 
 		OnAwake();

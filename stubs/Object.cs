@@ -117,10 +117,16 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        public GameObject gameObject;
+        GameObject owner;
+        // As in the engine, the object of a destroyed component can't be reached.
+        public GameObject gameObject
+        {
+            get => owner.destroyed ? throw new InvalidOperationException(GetType().Name + " has been destroyed") : owner;
+            internal set => owner = value;
+        }
         public Transform transform => gameObject.transform;
 
-        internal override bool Alive => !gameObject.destroyed;
+        internal override bool Alive => !owner.destroyed;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();

@@ -62,6 +62,13 @@ public class HomeTests : Play
         Assert.Equal(1, Meter(home).fillAmount);
         Assert.Same(owner, home.OwningPlayer);
         Walk(2, -1, 1, Diagonal);
+        Wait(1.5);
+        Walk(2, 1, -1, Diagonal);
+        Walk(1, 0, 1, .5);
+        Walk(1, 0, -1, .5);
+        Wait(1.5);
+        Assert.Equal(1, Meter(home).fillAmount);
+        Walk(2, -1, 1, Diagonal);
         Wait(3);
         Assert.Null(home.OwningPlayer);
         Assert.Equal(Color.white, Colour(home));
@@ -72,6 +79,8 @@ public class HomeTests : Play
     {
         StartGame(3);
         var winner = Player(1);
+        Player(2).life = 1;
+        Player(2).OnHit(3);
         Walk(1, 0, 1, Diagonal);
         Walk(1, -1, 0, 2 / 3.5);
         Wait(1.5);

@@ -66,7 +66,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void HeldTriggerWithTheAimPastPoint8FiresTwiceASecondAlongTheAim()
+    public void HeldTriggerWithTheAimPastPoint8FiresTwiceASecondAlongTheAimAndNoneOnceItIsCentred()
     {
         StartGame(2);
         var shooter = Player(1).transform.position;
@@ -79,6 +79,8 @@ public class PlayerTests : Play
             Assert.Equal(shooter.x, bullet.transform.position.x);
             Assert.True(bullet.transform.position.z > shooter.z);
         });
+        Run("axis Joy Y1 0", "wait 2");
+        Assert.Equal(0, Bullets);
     }
 
     [Fact]

@@ -59,7 +59,7 @@ public class Dash : MonoBehaviour
             d -= Time.deltaTime;
             // Force is added each frame, so total push grows with frame rate over the 0.25
             // seconds.
-            player.rigidBody.AddForce((dir) * dashForce);
+            player.rigidBody.AddForce(dir * dashForce);
             yield return null;
         }
         IsDashing = false;

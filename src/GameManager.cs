@@ -32,7 +32,7 @@ public class GameManager : Singleton<GameManager>
         for (int i = 0; i < homes.Length; i++)
         {
             // Lifted half a unit above the spawn marker.
-            var home = Instantiate(homePrefab, new Vector3(homeSpawnPosition[i].transform.position.x, homeSpawnPosition[i].transform.position.y + 0.5f, homeSpawnPosition[i].transform.position.z), homePrefab.transform.rotation);
+            var home = Instantiate(homePrefab, new Vector3(homeSpawnPosition[i].position.x, homeSpawnPosition[i].position.y + 0.5f, homeSpawnPosition[i].position.z), homePrefab.transform.rotation);
             homes[i] = home;
         }
     }
@@ -41,7 +41,7 @@ public class GameManager : Singleton<GameManager>
     {
         for (int i = 0; i < playerCount; i++)
         {
-            var player = Instantiate(playerPrefab, playerSpawnPosition[i].transform.position, playerPrefab.transform.rotation);
+            var player = Instantiate(playerPrefab, playerSpawnPosition[i].position, playerPrefab.transform.rotation);
             player.InitPlayer(i, playerColors[i]);
             // Named so pickups can recognise players by name.
             player.gameObject.name = "Player";

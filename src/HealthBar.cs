@@ -29,10 +29,8 @@ public class HealthBar : MonoBehaviour
 
     public void AdjustHealthBar(int hpLeft, int maxHp)
     {
-        float percent;
         // Example: 2 of 3 hp fills two thirds; a maximum of zero would divide by zero.
-        percent = (float)hpLeft / (float)maxHp;
-        bar.fillAmount = percent;
+        bar.fillAmount = (float)hpLeft / maxHp;
     }
 
 }

@@ -157,8 +157,8 @@ public class Home : MonoBehaviour
 
     private void ChangeOwnership(PlayerController player)
     {
-        IsOwned = player != null ? true : false;
-        isOwnerOnProperty = player != null ? true : false;
+        IsOwned = player != null;
+        isOwnerOnProperty = player != null;
         // Resets the meter to full for a new owner, empty when ownership is cleared.
         percentToOwned = player != null ? 1 : 0;
         isCapturingPlayerOnProperty = false;
@@ -171,7 +171,7 @@ public class Home : MonoBehaviour
 
     private void ChangeAttemptingToCapturePlayer(PlayerController player)
     {
-        attemptingToCapturePlayer = player != null ? player : null;
+        attemptingToCapturePlayer = player;
         // While owned, the meter keeps the owner's colour instead of the capturer's.
         if (OwningPlayer == null)
         {

@@ -44,7 +44,7 @@ public abstract class BaseUnit : MonoBehaviour, ITarget
     public void OnDeath()
     {
         // Deactivating the object stops its Update, but Invoke still runs Spawn later.
-        ToggleVisibile(false);
+        ToggleVisible(false);
         life--;
         IsDead = true;
         // Each death costs a life; with 3 lives the third death destroys the unit.
@@ -56,7 +56,7 @@ public abstract class BaseUnit : MonoBehaviour, ITarget
     }
 
     void Spawn() {
-        ToggleVisibile(true);
+        ToggleVisible(true);
         // Respawns above the arena centre, not the original spawn point.
         transform.position = new Vector3(0f, 10f, 0f);
         currentHp = hp;
@@ -69,7 +69,7 @@ public abstract class BaseUnit : MonoBehaviour, ITarget
         return transform;
     }
 
-    public void ToggleVisibile(bool isAlive)
+    public void ToggleVisible(bool isAlive)
     {
         gameObject.SetActive(isAlive);
         healthBar.gameObject.SetActive(isAlive);

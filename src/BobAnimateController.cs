@@ -33,7 +33,7 @@ public class BobAnimateController : MonoBehaviour
 	{
 		// One roll per frame picks the side: below 5 punches right, above 4 kicks right, so punch
 		// and kick in the same frame use opposite sides.
-		int num = Random.Range(0, 10);
+		int sideRoll = Random.Range(0, 10);
 
 		if (doWalk)
 		{
@@ -47,7 +47,7 @@ public class BobAnimateController : MonoBehaviour
 		}
 		if (doPunch)
 		{
-			if (num < 5)
+			if (sideRoll < 5)
 			{
 				_animator.SetTrigger("punchRT");
 				doPunch = false;
@@ -60,7 +60,7 @@ public class BobAnimateController : MonoBehaviour
 		}
 		if (doKick)
 		{
-			if (num > 4)
+			if (sideRoll > 4)
 			{
 				_animator.SetTrigger("kickRT");
 				doKick = false;

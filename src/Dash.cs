@@ -15,19 +15,19 @@ public class Dash : MonoBehaviour
     public bool IsDashing { get; set; }
     private PlayerController player;
     private Coroutine dashCo;
-    private TrailRenderer tr;
+    private TrailRenderer trail;
 
     private void Awake()
     {
         player = GetComponent<PlayerController>();
-        tr = GetComponent<TrailRenderer>();
-        tr.enabled = false;
+        trail = GetComponent<TrailRenderer>();
+        trail.enabled = false;
     }
 
     private void OnDisable()
     {
         IsDashing = false;
-        tr.enabled = false;
+        trail.enabled = false;
         canDash = true;
     }
 
@@ -48,22 +48,22 @@ public class Dash : MonoBehaviour
 
     private IEnumerator Dashing()
     {
-        tr.enabled = true;
+        trail.enabled = true;
         IsDashing = true;
         canDash = false;
-        float d = dashDuration;
+        float timeLeft = dashDuration;
         // Direction is fixed at the start; stick changes during the dash are ignored.
         Vector3 dir = new Vector3(player.controlInputs.InputVector.x, 0f, player.controlInputs.InputVector.y);
-        while (d > 0)
+        while (timeLeft > 0)
         {
-            d -= Time.deltaTime;
+            timeLeft -= Time.deltaTime;
             // Force is added each frame, so total push grows with frame rate over the 0.25
             // seconds.
             player.rigidBody.AddForce(dir * dashForce);
             yield return null;
         }
         IsDashing = false;
-        tr.enabled = false;
+        trail.enabled = false;
         // The cooldown counts from the end of the dash, so dashes are at least 2.25 seconds apart.
         yield return new WaitForSeconds(cooldownTimer);
         canDash = true;

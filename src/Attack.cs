@@ -40,7 +40,7 @@ public class Attack : MonoBehaviour
         // more cooldown.
         while (player.controlInputs.RightTriggerPressed)
         {
-            if (player.controlInputs.RightTriggerPressed && player.controlInputs.RightJoystickInputVector != Vector2.zero)
+            if (player.controlInputs.RightJoystickInputVector != Vector2.zero)
             {
                 SpawnBullet();
             }
